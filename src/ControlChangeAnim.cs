@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members and does nothing when attached.
+/// </summary>
+public class ControlChangeAnim : MonoBehaviour {
+
+	
+  
+}

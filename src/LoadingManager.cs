@@ -1,0 +1,67 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Loads LevelName in the background and updates the slider with its progress.
+/// </summary>
+public class LoadingManager : MonoBehaviour
+{
+    public Text loadingText;
+    public string LevelName;
+    public Slider loadingSlider;
+    private AsyncOperation asyncOper;
+    public GameObject Music;
+    float num;
+    
+
+    void Awake()
+    {
+        Destroy(Music);
+    }
+
+    void Start  ()
+    {
+        startLoading();
+    }
+
+    public void startLoading()
+    {
+        StartCoroutine(load());
+    }
+
+    IEnumerator load()
+    {
+        asyncOper = Application.LoadLevelAsync(LevelName);
+        asyncOper.allowSceneActivation = false;
+        // While allowSceneActivation is false the load stops at 0.9 progress, so the slider stops
+        // there too.
+        yield return asyncOper;
+    }
+
+    void AlmostReady()
+    {
+        loadingText.text = "Almost Ready";
+    }
+
+   public void ActivateScene()
+    {
+        asyncOper.allowSceneActivation = true;
+    }
+
+    void Update()
+    {
+        // Runs before the coroutine in Start has set asyncOper, so the first frame's Update meets
+        // a null reference.
+        loadingSlider.value = asyncOper.progress;
+        if (asyncOper.progress > 0.8f)
+        {
+            AlmostReady();
+        }
+
+        // Activation is allowed every frame, so the scene switches as soon as it is ready, without
+        // waiting for any input.
+        ActivateScene();
+
+    }
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MainMenuManager : MonoBehaviour
+{
+
+    void Start()
+    {
+        // Resets the slowdown that a pause or level end leaves behind in Time.timeScale.
+        Time.timeScale = 1;
+    }
+
+    void Update()
+    {
+
+    }
+
+    public void openThisLink(string link)
+    {
+        Application.OpenURL(link);
+    }
+
+    public void gotoLevel(string levelName)
+    {
+        Application.LoadLevel(levelName);
+    }
+
+    public void getUserName()
+    {
+        string username = string.Empty;
+
+       
+
+        PlayerPrefs.SetString("playerName", username);
+    }
+
+
+    public void quitGame()
+    {
+        AdManagero.instance.InterstitialAd("YOUR_QUIT_AD_UNIT_ID");
+        Application.Quit();
+    }
+
+}
