@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The map, which follows playerTransform.
+/// </summary>
+public class MapCanvasController : MonoBehaviour
+{
+    public Transform playerTransform;
+}
