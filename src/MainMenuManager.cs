@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 public class MainMenuManager : MonoBehaviour
 {
+    public InputField nameField;
 
     void Start()
     {
@@ -29,7 +30,7 @@ public class MainMenuManager : MonoBehaviour
     {
         string username = string.Empty;
 
-       
+        username = nameField.text;
 
         PlayerPrefs.SetString("playerName", username);
     }
