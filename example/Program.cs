@@ -105,7 +105,7 @@ public class Commands
         {
             throw new ArgumentException("unknown command " + command);
         }
-        var target = Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(Engine.Components).FirstOrDefault(type.IsInstanceOfType)
+        var target = Object.FindObjectsOfType<Component>().FirstOrDefault(type.IsInstanceOfType)
             ?? throw new ArgumentException("no active " + type.Name);
         var method = type.GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance)
             ?? throw new ArgumentException(type.Name + " has no method " + parts[1]);

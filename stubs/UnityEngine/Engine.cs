@@ -178,7 +178,6 @@ namespace UnityEngine
 
         public static IEnumerable<Component> Components(GameObject o) => o.components;
 
-        static List<MonoBehaviour> Active() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+        static MonoBehaviour[] Active() => Object.FindObjectsOfType<MonoBehaviour>();
     }
 }
