@@ -27,9 +27,13 @@ public class CameraController : MonoBehaviour
 
     public void findCameras()
     {
-        leftCamera = GameObject.FindGameObjectWithTag("Camera1");
-        rightCamera = GameObject.FindGameObjectWithTag("Camera2");
-        frontCamera = GameObject.FindGameObjectWithTag("Camera3");
+        // Hidden cameras are not found by tag, so cameras already found are kept.
+        if (leftCamera == false)
+        {
+            leftCamera = GameObject.FindGameObjectWithTag("Camera1");
+            rightCamera = GameObject.FindGameObjectWithTag("Camera2");
+            frontCamera = GameObject.FindGameObjectWithTag("Camera3");
+        }
         leftCamera.SetActive(false);
         rightCamera.SetActive(false);
         frontCamera.SetActive(false);
@@ -37,8 +41,8 @@ public class CameraController : MonoBehaviour
     }
     public void LeftCameraActive()
     {
-        // Unity's null check also covers destroyed objects. Only the left view looks the cameras
-        // up again when they are missing.
+        // Unity's null check also covers destroyed objects. Each view looks the cameras up when
+        // they are missing, as before the delayed search has run.
         if (leftCamera == false)
         {
             findCameras();
@@ -52,6 +56,10 @@ public class CameraController : MonoBehaviour
 
     public void RightCameraActive()
     {
+        if (leftCamera == false)
+        {
+            findCameras();
+        }
 
         rightCamera.SetActive(true);
         leftCamera.SetActive(false);
@@ -62,6 +70,10 @@ public class CameraController : MonoBehaviour
 
     public void UpCameraActive()
     {
+        if (leftCamera == false)
+        {
+            findCameras();
+        }
 
         frontCamera.SetActive(true);
 
@@ -74,6 +86,10 @@ public class CameraController : MonoBehaviour
 
     public void DownCameraActive()
     {
+        if (leftCamera == false)
+        {
+            findCameras();
+        }
 
         RccCamera.SetActive(true);
 

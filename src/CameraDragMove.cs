@@ -27,6 +27,10 @@ public class CameraDragMove : MonoBehaviour
         {
             cameraDragging = true;
         }
+        else
+        {
+            cameraDragging = false;
+        }
 
         if (cameraDragging)
         {

@@ -54,14 +54,13 @@ public class LoadingManager : MonoBehaviour
         // Runs before the coroutine in Start has set asyncOper, so the first frame's Update meets
         // a null reference.
         loadingSlider.value = asyncOper.progress;
+        // The load waits at 0.9 until activation is allowed, so the scene switches as soon as it
+        // is ready, without waiting for any input.
         if (asyncOper.progress > 0.8f)
         {
             AlmostReady();
+            ActivateScene();
         }
-
-        // Activation is allowed every frame, so the scene switches as soon as it is ready, without
-        // waiting for any input.
-        ActivateScene();
 
     }
 }

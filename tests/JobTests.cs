@@ -270,7 +270,7 @@ public class JobTests
     [Fact]
     public void DragPansTheCamera()
     {
-        new Game().Run("mouse 500 300 down", "mouse 600 300 hold", "mouse 600 300 hold");
+        new Game().Run("mouse 850 300 down", "mouse 950 300 hold", "mouse 950 300 hold");
         Assert.Equal(0.4, Find("MainCamera").transform.position.x, 4);
     }
 

@@ -30,9 +30,9 @@ public class RuleTests
     [Fact]
     public void DragStopsPastItsBounds()
     {
-        new Game().Run("set MainCamera 10.1 0 0", "mouse 500 300 down", "mouse 600 300 hold");
+        new Game().Run("set MainCamera 10.1 0 0", "mouse 850 300 down", "mouse 950 300 hold");
         Assert.Equal(10.1, Find("MainCamera").transform.position.x, 4);
-        new Game().Run("set MainCamera -10.1 0 0", "mouse 500 300 down", "mouse 400 300 hold");
+        new Game().Run("set MainCamera -10.1 0 0", "mouse 150 300 down", "mouse 50 300 hold");
         Assert.Equal(-10.1, Find("MainCamera").transform.position.x, 4);
     }
 
