@@ -42,7 +42,7 @@ public class CameraController : MonoBehaviour
     public void LeftCameraActive()
     {
         // Unity's null check also covers destroyed objects. Each view looks the cameras up when
-        // they are missing, as before the delayed search has run.
+        // they are missing, such as before the delayed search has run.
         if (leftCamera == false)
         {
             findCameras();
