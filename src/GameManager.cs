@@ -154,7 +154,7 @@ public class GameManager : MonoBehaviour
         showOnStars(starsRecieved);
         // Levels are 0-based here, but the keys are named from one, so level 0 is saved as
         // "levelOneStars".
-        savingStartToPrefs(PlayerPositionManager.currentLevel);
+        savingStarsToPrefs(PlayerPositionManager.currentLevel);
 		// Completing level n unlocks level n+1. "levelThere" is spelled that way on purpose, to
 		// match the key LevelLockManager reads.
 		unlockLevels (PlayerPositionManager.currentLevel);
@@ -182,7 +182,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    void savingStartToPrefs(int number)
+    void savingStarsToPrefs(int number)
     {
         switch (number)
         {
