@@ -14,16 +14,15 @@ public class CameraDragMove : MonoBehaviour
 
     void Update()
     {
-        var fieldPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         // The outer 20% on each side; on a 1000px wide screen that is x < 200 or x > 800.
-        float setRegion = Screen.width * 0.2f;
-        float setRegion1 = Screen.width - Screen.width * 0.2f;
+        float leftRegion = Screen.width * 0.2f;
+        float rightRegion = Screen.width - leftRegion;
         
-        if (fieldPos.x < setRegion)
+        if (Input.mousePosition.x < leftRegion)
         {
             cameraDragging = true;
         }
-        else if (fieldPos.x > setRegion1)
+        else if (Input.mousePosition.x > rightRegion)
         {
             cameraDragging = true;
         }
