@@ -28,11 +28,7 @@ public class MainMenuManager : MonoBehaviour
 
     public void getUserName()
     {
-        string username = string.Empty;
-
-        username = nameField.text;
-
-        PlayerPrefs.SetString("playerName", username);
+        PlayerPrefs.SetString("playerName", nameField.text);
     }
 
 
