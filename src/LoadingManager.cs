@@ -12,7 +12,6 @@ public class LoadingManager : MonoBehaviour
     public Slider loadingSlider;
     private AsyncOperation asyncOper;
     public GameObject Music;
-    float num;
     
 
     void Awake()
@@ -51,8 +50,6 @@ public class LoadingManager : MonoBehaviour
 
     void Update()
     {
-        // Runs before the coroutine in Start has set asyncOper, so the first frame's Update meets
-        // a null reference.
         loadingSlider.value = asyncOper.progress;
         // The load waits at 0.9 until activation is allowed, so the scene switches as soon as it
         // is ready, without waiting for any input.
